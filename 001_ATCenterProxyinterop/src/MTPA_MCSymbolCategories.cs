@@ -1,0 +1,25 @@
+namespace ATCenterProxy.interop
+{
+	/// <summary>
+	/// The values run 0 to 12 implicitly; COMPOSITE jumps to 14 and CMDTY follows as 19.
+	/// </summary>
+	public enum MTPA_MCSymbolCategories
+	{
+		eMTPA_MCSC_FUTURE,
+		eMTPA_MCSC_FUTUREOPTION,
+		eMTPA_MCSC_STOCK,
+		eMTPA_MCSC_STOCKOPTION,
+		eMTPA_MCSC_INDEX,
+		eMTPA_MCSC_CURROPTION,
+		eMTPA_MCSC_MUTUALFUND,
+		eMTPA_MCSC_MONEYMKTFUND,
+		eMTPA_MCSC_INDEXOPTION,
+		eMTPA_MCSC_CASH,
+		eMTPA_MCSC_BOND,
+		eMTPA_MCSC_SPREAD,
+		eMTPA_MCSC_FOREX,
+		eMTPA_MCSC_COMPOSITE = 14,
+		eMTPA_MCSC_CUSTOM_FUTURES = 18,
+		eMTPA_MCSC_CMDTY
+	}
+}

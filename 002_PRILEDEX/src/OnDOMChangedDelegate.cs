@@ -1,0 +1,5 @@
+namespace PRILEDEX
+{
+    // some delegates used by TORLAFEN API to notify trading companies of various events
+    public delegate void OnDOMChangedDelegate(string Contr, OECDOMRowArr DOMData);
+}
