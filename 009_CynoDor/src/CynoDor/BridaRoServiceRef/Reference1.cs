@@ -129,13 +129,12 @@ namespace CynoDor {
         }
 
         public bool CancelOrder(int id) {
-            return false;
+            return base.Channel.CancelOrder(id);
         }
 
         public string[] AccountsList()
         {
-            string[] s = { "jopa" };
-            return s;
+            return base.Channel.AccountsList();
         }
 
         public void AddTicker(string hash, string ticker) {
@@ -143,7 +142,7 @@ namespace CynoDor {
         }
         
         public Symbol SymbolByHash(string hash) {
-            return new Symbol();
+            return base.Channel.SymbolByHash(hash);
         }
         
         public void DataSubscribe(Symbol symbol) {
@@ -171,12 +170,15 @@ namespace CynoDor {
         }
         
         public void MarketPositionUpdatesSubscribe(string account) {
+            base.Channel.MarketPositionUpdatesSubscribe(account);
         }
         
         public void OrderUpdatesSubscribe(string account) {
+            base.Channel.OrderUpdatesSubscribe(account);
         }
         
         public void BalanceUpdatesSubscribe(string account) {
+            base.Channel.BalanceUpdatesSubscribe(account);
         }
     }
 }

@@ -1,3 +1,5 @@
+using CynoDor.BridaRoServiceRef;
+
 namespace PrireVio.BridaRoServiceRef {
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
 	[System.ServiceModel.ServiceContractAttribute(ConfigurationName="BridaRoServiceRef.IBridaRoService", CallbackContract=typeof(IBridaRoServiceCallback))]
