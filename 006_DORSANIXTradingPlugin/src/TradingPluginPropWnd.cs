@@ -2,11 +2,10 @@ using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
-using DORSANIX.Common;
+using LMAX.Common;
 
 namespace DORSANIX.TradingPlugin
 {
-    using com.dorsanix.api;
     using ATPluginInterfaceInterop;
 
     [ComVisible(true)]
