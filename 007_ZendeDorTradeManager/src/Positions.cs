@@ -8,7 +8,7 @@ namespace ZendeDor.TradeManager
     /// Open positions drawn from the trading server, with broker, account and symbol filters that
     /// are applied back on the server-side list.
     /// </summary>
-    internal sealed class Positions : DataSource<Position>, IPositions
+    internal sealed class Positions : DataSource<Position>, IPositions, IFilterApplier
     {
         #region construction & destruction
         public Positions(ITradingCenter _tc)

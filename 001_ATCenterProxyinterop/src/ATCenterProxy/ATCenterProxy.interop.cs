@@ -566,12 +566,34 @@ namespace ATCenterProxy
 		public interface ITC_ListLikeFilter
 		{
 			/// <summary>
+			/// The chosen value as a VARIANT; read it only while CurrentIsDefault is false.
+			/// </summary>
+			[DispId(1)]
+			object Current
+			{
+				[MethodImpl(MethodImplOptions.InternalCall)]
+				[return: MarshalAs(UnmanagedType.Struct)]
+				[DispId(1)]
+				get;
+				[MethodImpl(MethodImplOptions.InternalCall)]
+				[DispId(1)]
+				[param: In, MarshalAs(UnmanagedType.Struct)]
+				set;
+			}
+			/// <summary>
 			/// The value to test is passed as a VARIANT, so its type must match what the filter
 			/// stores for the comparison to be meaningful.
 			/// </summary>
 			[DispId(2)]
 			[MethodImpl(MethodImplOptions.InternalCall)]
 			bool IsDefault([In][MarshalAs(UnmanagedType.Struct)] object Val);
+			[DispId(3)]
+			bool CurrentIsDefault
+			{
+				[MethodImpl(MethodImplOptions.InternalCall)]
+				[DispId(3)]
+				get;
+			}
 			[DispId(4)]
 			[MethodImpl(MethodImplOptions.InternalCall)]
 			void SetCurrentAsDefault();
