@@ -25,7 +25,6 @@ namespace DormeMex
     using PortfolioCommon;
     using PMAdapterInterface;
     using PortfolioManagerAdapter;
-    using ProductPathInfo;
     using System.Diagnostics.CodeAnalysis;    
 
     public partial class MainForm : Form, IMenuHolder, IUIEnvironment, IWorkspaceManager, IVerificator
@@ -74,6 +73,8 @@ namespace DormeMex
         {
             Thread.CurrentThread.CurrentUICulture = CultureInfo.CurrentUICulture;
             InitializeComponent();
+            // The docking panel needs its theme before any window is shown in it.
+            panel1.Theme = new DockPanelTheme.PlainTheme();
         }
 
 

@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using Microsoft.Win32;
+using PMAdapterInterface;
+using PMAdapterInterface.environment;
+
+namespace PortfolioCommon
+{
+    /// <summary>
+    /// What one workspace's parts share: the mode, the change notifications and events, the
+    /// portfolio manager and the workspace name.
+    /// </summary>
+    public class Environment : IEnvironment, IDisposable
+    {
+        readonly ChangesNotifier m_notifier = new ChangesNotifier();
+        readonly EventsGenerators m_generators = new EventsGenerators();
+
+        public Environment(IUIEnvironment ui)
+        {
+            UI = ui;
+            CurrentMode = Mode.DEFAULT;
+        }
+
+        public Mode CurrentMode { get; set; }
+        public bool IsCurrentModeATorRT { get { return CurrentMode == Mode.RT || CurrentMode == Mode.AT; } }
+        public ChangesNotifier ChangesNotifier { get { return m_notifier; } }
+        public EventsGenerators EventsGenerators { get { return m_generators; } }
+        public IUIEnvironment UI { get; private set; }
+        public IPortfolioManager PortfolioManager { get; set; }
+        public string WspName { get; set; }
+
+        public void Dispose()
+        {
+        }
+    }
+
+    /// <summary>The default currency of new portfolios, kept per user.</summary>
+    public static class PrefCurrency
+    {
+        const string KeyName = "Software\\TS Support\\DormeMex";
+
+        public static string Default
+        {
+            get
+            {
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(KeyName))
+                    return key == null ? null : key.GetValue("DefaultCurrency") as string;
+            }
+        }
+
+        public static bool DefaultIsEmpty { get { return string.IsNullOrEmpty(Default); } }
+
+        public static void SaveAsDefault(string currency)
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(KeyName))
+                key.SetValue("DefaultCurrency", currency ?? string.Empty);
+        }
+    }
+
+    /// <summary>The line styles of the portfolio graph.</summary>
+    [Serializable]
+    public class PerformanceLines
+    {
+    }
+}
+
+namespace PortfolioCommon.Properties
+{
+    public static class Resources
+    {
+        public const string MainForm_toolStripMenuRecentPortfolio_DropDownOpening__Empty_ = "(empty)";
+    }
+}

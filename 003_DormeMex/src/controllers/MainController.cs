@@ -1,0 +1,63 @@
+using System;
+using DormeMex.commands;
+using PMAdapterInterface;
+using PMAdapterInterface.environment;
+
+namespace DormeMex.controllers
+{
+    /// <summary>
+    /// Builds the commands of the main window: when each is enabled, and what it does.
+    /// </summary>
+    public class MainController
+    {
+        readonly MainForm m_form;
+        readonly Commands m_commands = new Commands();
+
+        public MainController(MainForm form)
+        {
+            m_form = form;
+            Func<bool> always = () => true;
+            Func<bool> backTesting = () => m_form.Environment.CurrentMode == Mode.DEFAULT;
+            Func<bool> running = () => m_form.Environment.IsCurrentModeATorRT;
+            Action none = () => { };
+
+            m_commands.Add(UICommandID.NewPortfolio, backTesting, () => m_form.WorkspaceManager.CreateWorkspace(WspCreateType.New));
+            m_commands.Add(UICommandID.LoadPortfolio, backTesting, () => m_form.WorkspaceManager.CreateWorkspace(WspCreateType.Load));
+            m_commands.Add(UICommandID.SavePortfolio, () => m_form.Wsp != null && m_form.Wsp.Changed, () => m_form.WorkspaceManager.SaveWorkspace());
+            m_commands.Add(UICommandID.SavePortfolioAs, backTesting, () => m_form.WorkspaceManager.SaveWorkspaceAs());
+            m_commands.Add(UICommandID.ExitApp, always, () => m_form.WorkspaceManager.ExitApp());
+            m_commands.Add(UICommandID.ViewDataRange, always, () => m_form.DataRangeWindow.Show());
+            m_commands.Add(UICommandID.ViewStrategyTree, always, () => m_form.TreeWindow.Show());
+            m_commands.Add(UICommandID.ViewSymbolList, always, () => m_form.GridWindow.Show());
+            m_commands.Add(UICommandID.ViewPortfolioSettings, always, () => m_form.PortfolioSettingsWindow.Show());
+            m_commands.Add(UICommandID.ShowPerformanceReport, () => m_form.PortfolioManager.PerformanceReport != null, none);
+            m_commands.Add(UICommandID.ShowOptimizationReport, () => m_form.PortfolioManager.OptimizationReport != null, none);
+            m_commands.Add(UICommandID.ViewRTProgress, running, () => m_form.RTPorogressWindow.Show());
+            m_commands.Add(UICommandID.ViewATOPT, () => m_form.Environment.CurrentMode == Mode.AT, () => m_form.ATOPTWindow.Show());
+            m_commands.Add(UICommandID.ViewPortfolioGraph, running, () => m_form.RTGraphWindow.Show());
+            m_commands.Add(UICommandID.ViewPortfolioGraphSettings, running, () => m_form.RTGraphPropertiesWindow.Show());
+            m_commands.Add(UICommandID.ViewStrategyDetails, () => !MainForm.strategy_details_disabled && running(), () => m_form.StrategyDetailsWindow.Show());
+            m_commands.Add(UICommandID.AddStrategy, backTesting, none);
+            m_commands.Add(UICommandID.BackTest, backTesting, none);
+            m_commands.Add(UICommandID.Optimize, backTesting, none);
+            m_commands.Add(UICommandID.RTBackTest, backTesting, () => Notify(ChangesCategory.RTProgressChangesCategory, Mode.RT));
+            m_commands.Add(UICommandID.AutoTrade, backTesting, () => Notify(ChangesCategory.RTProgressChangesCategory, Mode.AT));
+            m_commands.Add(UICommandID.FinishRT, running, () => Notify(ChangesCategory.BTProgressChangesCategory, null));
+            foreach (UICommandID id in new[] { UICommandID.CopyByHotkey, UICommandID.PasteByHotkey, UICommandID.CopyGridSymbolsToClipboard,
+                UICommandID.PasteGridSymbolsFromClipboard, UICommandID.GridSelectAllStrategySymbols, UICommandID.GoToFirstStrategyRow,
+                UICommandID.GoToEndStrategyRow })
+                m_commands.Add(id, backTesting, none);
+            // The about box opens from its menu item's own click handler.
+            m_commands.Add(UICommandID.HelpAbout, always, none);
+
+            m_form.Environment.EventsGenerators.GetGenerator(EventsID.WspChangedEvID).Generated += _ => m_commands.Refresh(m_form.PortfolioManager);
+        }
+
+        void Notify(ChangesCategory category, object data)
+        {
+            ((PortfolioCommon.Environment)m_form.Environment).ChangesNotifier.Notify(category, data);
+        }
+
+        public Commands Commands { get { return m_commands; } }
+    }
+}
