@@ -15,5 +15,11 @@ namespace PortfolioEngine
     {
         /// <summary>The data feed the engine reads symbols from unless a portfolio says otherwise.</summary>
         public const string DefaultDataFeed = "Engine price history";
+
+        /// <summary>The data feeds the engine reads.</summary>
+        public static readonly string[] DataFeeds = { DefaultDataFeed, "Engine daily bars" };
+
+        /// <summary>The strategies a portfolio can hold.</summary>
+        public static readonly string[] Strategies = { "Moving average crossover", "Channel breakout", "RSI reversal" };
     }
 }

@@ -48,6 +48,8 @@ namespace PMAdapterInterface
     {
         PortfolioProperties PortfolioProperties { get; }
         DefaultSymbolInfo DefaultSymbolInfo { get; }
+        System.Collections.Generic.List<PortfolioStrategy> Strategies { get; }
+        DataRange DataRange { get; }
         /// <summary>The last back-test's result; null until there is one.</summary>
         object PerformanceReport { get; }
         /// <summary>The last optimization's result; null until there is one.</summary>
@@ -153,6 +155,23 @@ namespace PMAdapterInterface.portfolio
     public class PortfolioProperties
     {
         public CurrencyProperty Currency = new CurrencyProperty();
+        public double InitialCapital = 100000;
+    }
+
+    /// <summary>A strategy of the portfolio and the symbols it trades.</summary>
+    [Serializable]
+    public class PortfolioStrategy
+    {
+        public string Name;
+        public System.Collections.Generic.List<string> Symbols = new System.Collections.Generic.List<string>();
+    }
+
+    /// <summary>The dates the portfolio is back-tested over.</summary>
+    [Serializable]
+    public class DataRange
+    {
+        public DateTime From = DateTime.Today.AddYears(-1);
+        public DateTime To = DateTime.Today;
     }
 
     [Serializable]

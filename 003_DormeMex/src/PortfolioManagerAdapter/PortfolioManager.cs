@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using PMAdapterInterface;
@@ -12,14 +13,19 @@ namespace PortfolioManagerAdapter
     {
         readonly PortfolioProperties m_properties = new PortfolioProperties();
         readonly DefaultSymbolInfo m_default_symbol_info = new DefaultSymbolInfo();
+        readonly List<PortfolioStrategy> m_strategies = new List<PortfolioStrategy>();
+        readonly DataRange m_data_range = new DataRange();
 
         public PortfolioManager()
         {
             m_default_symbol_info.Defaults.DataFeed = PortfolioEngine.Engine.DefaultDataFeed;
+            m_properties.Currency.Value = PortfolioCommon.PrefCurrency.Default ?? string.Empty;
         }
 
         public PortfolioProperties PortfolioProperties { get { return m_properties; } }
         public DefaultSymbolInfo DefaultSymbolInfo { get { return m_default_symbol_info; } }
+        public List<PortfolioStrategy> Strategies { get { return m_strategies; } }
+        public DataRange DataRange { get { return m_data_range; } }
         public object PerformanceReport { get { return null; } }
         public object OptimizationReport { get { return null; } }
     }

@@ -37,20 +37,31 @@ namespace DormeMex.controllers
             m_commands.Add(UICommandID.ViewPortfolioGraph, running, () => m_form.RTGraphWindow.Show());
             m_commands.Add(UICommandID.ViewPortfolioGraphSettings, running, () => m_form.RTGraphPropertiesWindow.Show());
             m_commands.Add(UICommandID.ViewStrategyDetails, () => !MainForm.strategy_details_disabled && running(), () => m_form.StrategyDetailsWindow.Show());
-            m_commands.Add(UICommandID.AddStrategy, backTesting, none);
+            m_commands.Add(UICommandID.AddStrategy, backTesting, AddStrategy);
             m_commands.Add(UICommandID.BackTest, backTesting, none);
             m_commands.Add(UICommandID.Optimize, backTesting, none);
             m_commands.Add(UICommandID.RTBackTest, backTesting, () => Notify(ChangesCategory.RTProgressChangesCategory, Mode.RT));
             m_commands.Add(UICommandID.AutoTrade, backTesting, () => Notify(ChangesCategory.RTProgressChangesCategory, Mode.AT));
             m_commands.Add(UICommandID.FinishRT, running, () => Notify(ChangesCategory.BTProgressChangesCategory, null));
-            foreach (UICommandID id in new[] { UICommandID.CopyByHotkey, UICommandID.PasteByHotkey, UICommandID.CopyGridSymbolsToClipboard,
-                UICommandID.PasteGridSymbolsFromClipboard, UICommandID.GridSelectAllStrategySymbols, UICommandID.GoToFirstStrategyRow,
-                UICommandID.GoToEndStrategyRow })
-                m_commands.Add(id, backTesting, none);
+            // The symbol grid's commands come with its view (views.GridView).
             // The about box opens from its menu item's own click handler.
             m_commands.Add(UICommandID.HelpAbout, always, none);
 
             m_form.Environment.EventsGenerators.GetGenerator(EventsID.WspChangedEvID).Generated += _ => m_commands.Refresh(m_form.PortfolioManager);
+        }
+
+        /// <summary>Adds a strategy the engine offers, with the symbols given for it.</summary>
+        void AddStrategy()
+        {
+            using (var dlg = new windows.AddStrategyDlg())
+            {
+                if (dlg.ShowDialog(m_form) != System.Windows.Forms.DialogResult.OK || dlg.Strategy == null)
+                    return;
+                var strategy = new PMAdapterInterface.portfolio.PortfolioStrategy { Name = dlg.Strategy };
+                strategy.Symbols.AddRange(dlg.Symbols);
+                m_form.PortfolioManager.Strategies.Add(strategy);
+            }
+            m_form.WspChanged();
         }
 
         void Notify(ChangesCategory category, object data)
