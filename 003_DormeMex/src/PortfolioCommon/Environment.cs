@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Microsoft.Win32;
 using PMAdapterInterface;
@@ -57,10 +58,31 @@ namespace PortfolioCommon
         }
     }
 
-    /// <summary>The line styles of the portfolio graph.</summary>
+    [Serializable]
+    public class PerformanceLine
+    {
+        public string Name;
+        public int Argb;
+        public float Width = 2;
+        public bool Visible = true;
+    }
+
+    /// <summary>The line styles of the portfolio graph: equity and initial capital.</summary>
     [Serializable]
     public class PerformanceLines
     {
+        public List<PerformanceLine> Lines = new List<PerformanceLine>();
+
+        public static PerformanceLines Default
+        {
+            get
+            {
+                var lines = new PerformanceLines();
+                lines.Lines.Add(new PerformanceLine { Name = "Equity", Argb = System.Drawing.Color.Blue.ToArgb() });
+                lines.Lines.Add(new PerformanceLine { Name = "Initial capital", Argb = System.Drawing.Color.Gray.ToArgb(), Width = 1 });
+                return lines;
+            }
+        }
     }
 }
 

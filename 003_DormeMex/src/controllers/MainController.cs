@@ -30,19 +30,23 @@ namespace DormeMex.controllers
             m_commands.Add(UICommandID.ViewStrategyTree, always, () => m_form.TreeWindow.Show());
             m_commands.Add(UICommandID.ViewSymbolList, always, () => m_form.GridWindow.Show());
             m_commands.Add(UICommandID.ViewPortfolioSettings, always, () => m_form.PortfolioSettingsWindow.Show());
-            m_commands.Add(UICommandID.ShowPerformanceReport, () => m_form.PortfolioManager.PerformanceReport != null, none);
-            m_commands.Add(UICommandID.ShowOptimizationReport, () => m_form.PortfolioManager.OptimizationReport != null, none);
+            m_commands.Add(UICommandID.ShowPerformanceReport, () => m_form.PortfolioManager.PerformanceReport != null, ShowPerformanceReport);
+            m_commands.Add(UICommandID.ShowOptimizationReport, () => m_form.PortfolioManager.OptimizationReport != null, ShowOptimizationReport);
             m_commands.Add(UICommandID.ViewRTProgress, running, () => m_form.RTPorogressWindow.Show());
             m_commands.Add(UICommandID.ViewATOPT, () => m_form.Environment.CurrentMode == Mode.AT, () => m_form.ATOPTWindow.Show());
             m_commands.Add(UICommandID.ViewPortfolioGraph, running, () => m_form.RTGraphWindow.Show());
             m_commands.Add(UICommandID.ViewPortfolioGraphSettings, running, () => m_form.RTGraphPropertiesWindow.Show());
             m_commands.Add(UICommandID.ViewStrategyDetails, () => !MainForm.strategy_details_disabled && running(), () => m_form.StrategyDetailsWindow.Show());
             m_commands.Add(UICommandID.AddStrategy, backTesting, AddStrategy);
-            m_commands.Add(UICommandID.BackTest, backTesting, none);
-            m_commands.Add(UICommandID.Optimize, backTesting, none);
-            m_commands.Add(UICommandID.RTBackTest, backTesting, () => Notify(ChangesCategory.RTProgressChangesCategory, Mode.RT));
-            m_commands.Add(UICommandID.AutoTrade, backTesting, () => Notify(ChangesCategory.RTProgressChangesCategory, Mode.AT));
-            m_commands.Add(UICommandID.FinishRT, running, () => Notify(ChangesCategory.BTProgressChangesCategory, null));
+            m_commands.Add(UICommandID.BackTest, backTesting, () => { Manager.BackTest(); m_commands.Refresh(Manager); });
+            m_commands.Add(UICommandID.Optimize, backTesting, () => { Manager.Optimize(); m_commands.Refresh(Manager); });
+            m_commands.Add(UICommandID.RTBackTest, backTesting, () => StartRT(Mode.RT));
+            m_commands.Add(UICommandID.AutoTrade, backTesting, () => StartRT(Mode.AT));
+            m_commands.Add(UICommandID.FinishRT, running, () =>
+            {
+                Manager.StopRT();
+                Notify(ChangesCategory.BTProgressChangesCategory, null);
+            });
             // The symbol grid's commands come with its view (views.GridView).
             // The about box opens from its menu item's own click handler.
             m_commands.Add(UICommandID.HelpAbout, always, none);
@@ -62,6 +66,45 @@ namespace DormeMex.controllers
                 m_form.PortfolioManager.Strategies.Add(strategy);
             }
             m_form.WspChanged();
+        }
+
+        PortfolioManagerAdapter.PortfolioManager Manager
+        {
+            get { return (PortfolioManagerAdapter.PortfolioManager)m_form.PortfolioManager; }
+        }
+
+        /// <summary>A real-time run starts; the RT progress category switches the window to its mode.</summary>
+        void StartRT(Mode mode)
+        {
+            Manager.StartRT(mode);
+            Notify(ChangesCategory.RTProgressChangesCategory, mode);
+        }
+
+        void ShowPerformanceReport()
+        {
+            var result = (PortfolioEngine.Result)Manager.PerformanceReport;
+            string sign = Manager.PortfolioProperties.Currency.ValueSign;
+            var text = new System.Text.StringBuilder();
+            text.AppendFormat("Data range: {0:d} - {1:d}\r\n", Manager.DataRange.From, Manager.DataRange.To);
+            text.AppendFormat("Initial capital: {0} {1:N2}\r\nNet profit: {0} {2:N2}\r\nMax drawdown: {0} {3:N2}\r\nTrades: {4}\r\n\r\n",
+                sign, result.Capital, result.NetProfit, result.MaxDrawdown, result.Trades.Count);
+            foreach (var leg in result.NetProfitBy)
+                text.AppendFormat("{0}: {1} {2:N2}\r\n", leg.Key, sign, leg.Value);
+            new windows.ReportForm("Performance report", text.ToString()).Show();
+        }
+
+        void ShowOptimizationReport()
+        {
+            var result = (PortfolioEngine.OptimizationResult)Manager.OptimizationReport;
+            string sign = Manager.PortfolioProperties.Currency.ValueSign;
+            var text = new System.Text.StringBuilder();
+            foreach (var strategy in result.NetProfitByLength)
+            {
+                text.AppendFormat("{0}: best length {1}\r\n", strategy.Key, result.BestLength(strategy.Key));
+                foreach (var length in strategy.Value)
+                    text.AppendFormat("  length {0}: net profit {1} {2:N2}\r\n", length.Key, sign, length.Value);
+            }
+            new windows.ReportForm("Optimization report", text.ToString()).Show();
         }
 
         void Notify(ChangesCategory category, object data)

@@ -1,8 +1,11 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using PMAdapterInterface;
+using PMAdapterInterface.environment;
 using PortfolioCommon;
+using PortfolioManagerAdapter;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace DormeMex.windows
@@ -47,7 +50,9 @@ namespace DormeMex.windows
     /// <summary>The progress of a real-time back-test or auto-trading run.</summary>
     public class RTProgressWindow : PortfolioWindow
     {
-        readonly Label m_state = new Label { Dock = DockStyle.Fill };
+        readonly Label m_state = new Label { Name = "m_state", Dock = DockStyle.Fill };
+        RealTimeRun m_run;
+        string m_sign;
 
         public RTProgressWindow(MainForm form) : base(form, "RT progress")
         {
@@ -57,11 +62,26 @@ namespace DormeMex.windows
         public void StartRT(Mode mode, IPortfolioManager manager)
         {
             Text = mode == Mode.AT ? "AT progress" : "RT progress";
-            m_state.Text = (mode == Mode.AT ? "Auto-trading" : "Real-time back-testing") + " runs.";
+            m_sign = manager.PortfolioProperties.Currency.ValueSign;
+            m_run = ((PortfolioManager)manager).RealTime;
+            if (m_run != null)
+                m_run.Advanced += _advanced;
+        }
+
+        void _advanced(object sender, EventArgs e)
+        {
+            var result = m_run.Result;
+            int bar = m_run.Bars - 1;
+            m_state.Text = string.Format("{0}: bar {1} of {2}, {3:d}, equity {4} {5:N2}, trades {6}",
+                m_run.Mode == Mode.AT ? "Auto-trading" : "Real-time back-test", m_run.Bars, result.Equity.Length,
+                result.Dates[bar], m_sign, result.Equity[bar], result.Trades.Count(t => t.ExitDate <= result.Dates[bar]));
         }
 
         public void StopRT()
         {
+            if (m_run != null)
+                m_run.Advanced -= _advanced;
+            m_run = null;
             m_state.Text = string.Empty;
         }
     }
@@ -72,43 +92,171 @@ namespace DormeMex.windows
         public GraphWnd(MainForm form) : base(form, "Portfolio graph") { }
     }
 
-    /// <summary>The portfolio graph of a run.</summary>
+    /// <summary>The portfolio graph of a run: equity so far and initial capital, in their line styles.</summary>
     public class RTGraphForm : PortfolioWindow
     {
-        public RTGraphForm(MainForm form) : base(form, "Graph") { }
+        RealTimeRun m_run;
+        PerformanceLines m_lines = PerformanceLines.Default;
+        string m_sign = string.Empty;
 
-        public void StartRT(IPortfolioManager manager, PerformanceLines lines, string valueSign) { }
-        public void StopRT() { }
-        public void OnLinesChanged(PerformanceLines lines) { }
+        public RTGraphForm(MainForm form) : base(form, "Graph")
+        {
+            DoubleBuffered = true;
+            ResizeRedraw = true;
+        }
+
+        public void StartRT(IPortfolioManager manager, PerformanceLines lines, string valueSign)
+        {
+            m_lines = lines;
+            m_sign = valueSign;
+            m_run = ((PortfolioManager)manager).RealTime;
+            if (m_run != null)
+                m_run.Advanced += _advanced;
+            Invalidate();
+        }
+
+        void _advanced(object sender, EventArgs e)
+        {
+            Invalidate();
+        }
+
+        public void StopRT()
+        {
+            if (m_run != null)
+                m_run.Advanced -= _advanced;
+            m_run = null;
+        }
+
+        public void OnLinesChanged(PerformanceLines lines)
+        {
+            m_lines = lines;
+            Invalidate();
+        }
+
+        /// <summary>The points of each visible line, in client coordinates.</summary>
+        public System.Collections.Generic.Dictionary<string, PointF[]> Plot()
+        {
+            var plot = new System.Collections.Generic.Dictionary<string, PointF[]>();
+            if (m_run == null || m_run.Bars == 0)
+                return plot;
+            var result = m_run.Result;
+            double[] equity = result.Equity.Take(m_run.Bars).ToArray();
+            double low = Math.Min(equity.Min(), result.Capital), high = Math.Max(equity.Max(), result.Capital);
+            float width = ClientSize.Width - 20, height = ClientSize.Height - 40;
+            Func<int, double, PointF> point = (i, v) => new PointF(10 + width * i / Math.Max(1, result.Equity.Length - 1),
+                30 + (float)(height * (high == low ? 0.5 : (high - v) / (high - low))));
+            foreach (var line in m_lines.Lines.Where(l => l.Visible))
+                plot[line.Name] = line.Name == "Equity"
+                    ? equity.Select((v, i) => point(i, v)).ToArray()
+                    : new[] { point(0, result.Capital), point(result.Equity.Length - 1, result.Capital) };
+            return plot;
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (m_run == null || m_run.Bars == 0)
+                return;
+            e.Graphics.DrawString(string.Format("Equity {0} {1:N2}", m_sign, m_run.Result.Equity[m_run.Bars - 1]), Font, Brushes.Black, 10, 8);
+            foreach (var line in Plot())
+            {
+                var style = m_lines.Lines.First(l => l.Name == line.Key);
+                if (line.Value.Length > 1)
+                    using (var pen = new Pen(Color.FromArgb(style.Argb), style.Width))
+                        e.Graphics.DrawLines(pen, line.Value);
+            }
+        }
     }
 
-    /// <summary>The line styles of the portfolio graph.</summary>
+    /// <summary>The line styles of the portfolio graph: a line shows while its box is checked.</summary>
     public class RTGraphPropertiesWindow : PortfolioWindow
     {
+        readonly System.Windows.Forms.TreeView m_tree = new System.Windows.Forms.TreeView { Dock = DockStyle.Fill, CheckBoxes = true };
+
         public RTGraphPropertiesWindow(MainForm form) : base(form, "Graph settings")
         {
-            Lines = new PerformanceLines();
+            Controls.Add(m_tree);
+            SetLineStyles(null);
+            m_tree.AfterCheck += (s, e) =>
+            {
+                var line = e.Node.Tag as PerformanceLine;
+                if (line == null)
+                    return;
+                line.Visible = e.Node.Checked;
+                m_form.OnLinesChanged(Lines);
+            };
         }
 
         public PerformanceLines Lines { get; private set; }
 
         public void SetLineStyles(PerformanceLines lines)
         {
-            Lines = lines ?? new PerformanceLines();
+            Lines = lines != null && lines.Lines.Count > 0 ? lines : PerformanceLines.Default;
+            m_tree.Nodes.Clear();
+            var root = m_tree.Nodes.Add("Lines");
+            foreach (var line in Lines.Lines)
+                root.Nodes.Add(new TreeNode(line.Name) { Tag = line, Checked = line.Visible });
         }
 
-        public void ExpandAllItems() { }
+        public void ExpandAllItems()
+        {
+            m_tree.ExpandAll();
+        }
     }
 
-    /// <summary>The orders, positions and trades of an auto-trading run.</summary>
+    /// <summary>The trades of an auto-trading run as they are made.</summary>
     public class ATOPT : PortfolioWindow
     {
+        readonly DataGridView m_trades = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false };
+        RealTimeRun m_run;
+
         public ATOPT(MainForm form) : base(form, "ATOPT")
         {
             WspPersistData = form.Wsp.ATOPTData;
+            foreach (string column in new[] { "Strategy", "Symbol", "Entry", "Entry price", "Exit", "Exit price", "Quantity", "Profit" })
+                m_trades.Columns.Add(column, column);
+            Controls.Add(m_trades);
+            var notifier = ((PortfolioCommon.Environment)form.Environment).ChangesNotifier;
+            ChangesHandler started = mode => Follow((Mode)mode == Mode.AT ? ((PortfolioManager)form.PortfolioManager).RealTime : null);
+            ChangesHandler finished = data => Follow(null);
+            notifier.Subscribe(ChangesCategory.RTProgressChangesCategory, started);
+            notifier.Subscribe(ChangesCategory.BTProgressChangesCategory, finished);
+            Disposed += (s, e) =>
+            {
+                notifier.UnSubscribe(ChangesCategory.RTProgressChangesCategory, started);
+                notifier.UnSubscribe(ChangesCategory.BTProgressChangesCategory, finished);
+            };
         }
 
-        public byte[] LayoutPersistData { get; set; }
+        void Follow(RealTimeRun run)
+        {
+            if (m_run != null)
+                m_run.Advanced -= _advanced;
+            m_run = run;
+            if (m_run != null)
+                m_run.Advanced += _advanced;
+        }
+
+        void _advanced(object sender, EventArgs e)
+        {
+            DateTime now = m_run.Result.Dates[m_run.Bars - 1];
+            m_trades.Rows.Clear();
+            foreach (var t in m_run.Result.Trades.Where(t => t.ExitDate <= now))
+                m_trades.Rows.Add(t.Strategy, t.Symbol, t.EntryDate.ToShortDateString(), t.EntryPrice, t.ExitDate.ToShortDateString(), t.ExitPrice, t.Quantity, t.Profit);
+        }
+
+        /// <summary>The widths of the trade list's columns.</summary>
+        public byte[] LayoutPersistData
+        {
+            get { return m_trades.Columns.Cast<DataGridViewColumn>().Select(c => (byte)Math.Min(255, c.Width / 2)).ToArray(); }
+            set
+            {
+                if (value != null)
+                    for (int i = 0; i < value.Length && i < m_trades.Columns.Count; i++)
+                        m_trades.Columns[i].Width = value[i] * 2;
+            }
+        }
+
         public byte[] WspPersistData { get; set; }
     }
 
@@ -122,6 +270,17 @@ namespace DormeMex.windows
 
         public byte[] LayoutPersistData { get; set; }
         public byte[] WspPersistData { get; set; }
+    }
+
+    /// <summary>A report: the figures of a back-test or an optimization.</summary>
+    public class ReportForm : Form
+    {
+        public ReportForm(string title, string text)
+        {
+            Text = title;
+            Size = new Size(520, 420);
+            Controls.Add(new TextBox { Name = "m_report", Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Text = text, Font = new Font(FontFamily.GenericMonospace, 9) });
+        }
     }
 }
 
