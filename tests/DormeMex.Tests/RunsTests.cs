@@ -88,6 +88,11 @@ public class RunsTests : IDisposable
         Assert.Null(((PortfolioManager)m_form.PortfolioManager).RealTime);
         Assert.True(m_form.RTPorogressWindow.IsHidden);
         Assert.True(Command(UICommandID.BackTest).Enabled);
+
+        // The line styles are kept with the RT settings for the next workspace.
+        m_form.CloseWorkspace();
+        m_form.CreateWorkspaceImpl(WspCreateType.New, null);
+        Assert.False(m_form.RTGraphPropertiesWindow.Lines.Lines.First(l => l.Name == "Equity").Visible);
     }
 
     [Fact]
