@@ -12,10 +12,13 @@ using Xunit;
 /// <summary>The run commands' jobs, behind the licence check (see WorkspaceTests).</summary>
 public class RunsTests : IDisposable
 {
-    readonly MainForm m_form = new MainForm();
+    readonly MainForm m_form;
 
     public RunsTests()
     {
+        // The graph's line styles come from the saved RT settings: start without any.
+        System.IO.File.Delete(DormeMex.Persist.PortfolioGUISettings.FilePath);
+        m_form = new MainForm();
         m_form.CreateWorkspaceImpl(WspCreateType.New, null);
         var manager = m_form.PortfolioManager;
         manager.Strategies.Add(new PortfolioStrategy { Name = "Moving average crossover", Symbols = { "MSFT", "AAPL" } });
