@@ -11,7 +11,6 @@ namespace ATPluginInterfaceInterop
     public enum MTPA_ConnectionState
     {
         CS_DISCONNECTED = 0x100,
-        CS_CONNECTING = 0x200,
         CS_CONNECTED = 0x300,
         CS_SIGNON = 0x400,
     }

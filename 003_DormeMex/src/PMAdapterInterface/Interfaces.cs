@@ -71,9 +71,6 @@ namespace PMAdapterInterface.environment
         bool IsCurrentModeATorRT { get; }
         ChangesNotifier ChangesNotifier { get; }
         EventsGenerators EventsGenerators { get; }
-        IUIEnvironment UI { get; }
-        IPortfolioManager PortfolioManager { get; }
-        string WspName { get; }
     }
 
     /// <summary>Tells the subscribers of a category of each change in it.</summary>

@@ -18,7 +18,6 @@ namespace PortfolioCommon
 
         public Environment(IUIEnvironment ui)
         {
-            UI = ui;
             CurrentMode = Mode.DEFAULT;
         }
 
@@ -26,7 +25,6 @@ namespace PortfolioCommon
         public bool IsCurrentModeATorRT { get { return CurrentMode == Mode.RT || CurrentMode == Mode.AT; } }
         public ChangesNotifier ChangesNotifier { get { return m_notifier; } }
         public EventsGenerators EventsGenerators { get { return m_generators; } }
-        public IUIEnvironment UI { get; private set; }
         public IPortfolioManager PortfolioManager { get; set; }
         public string WspName { get; set; }
 

@@ -19,7 +19,6 @@ namespace DormeMex.controllers
             Func<bool> always = () => true;
             Func<bool> backTesting = () => m_form.Environment.CurrentMode == Mode.DEFAULT;
             Func<bool> running = () => m_form.Environment.IsCurrentModeATorRT;
-            Action none = () => { };
 
             m_commands.Add(UICommandID.NewPortfolio, backTesting, () => m_form.WorkspaceManager.CreateWorkspace(WspCreateType.New));
             m_commands.Add(UICommandID.LoadPortfolio, backTesting, () => m_form.WorkspaceManager.CreateWorkspace(WspCreateType.Load));
@@ -49,7 +48,7 @@ namespace DormeMex.controllers
             });
             // The symbol grid's commands come with its view (views.GridView).
             // The about box opens from its menu item's own click handler.
-            m_commands.Add(UICommandID.HelpAbout, always, none);
+            m_commands.Add(UICommandID.HelpAbout, always, () => { });
 
             m_form.Environment.EventsGenerators.GetGenerator(EventsID.WspChangedEvID).Generated += _ => m_commands.Refresh(m_form.PortfolioManager);
         }
@@ -109,7 +108,7 @@ namespace DormeMex.controllers
 
         void Notify(ChangesCategory category, object data)
         {
-            ((PortfolioCommon.Environment)m_form.Environment).ChangesNotifier.Notify(category, data);
+            m_form.Environment.ChangesNotifier.Notify(category, data);
         }
 
         public Commands Commands { get { return m_commands; } }

@@ -216,7 +216,7 @@ namespace DormeMex.windows
             foreach (string column in new[] { "Strategy", "Symbol", "Entry", "Entry price", "Exit", "Exit price", "Quantity", "Profit" })
                 m_trades.Columns.Add(column, column);
             Controls.Add(m_trades);
-            var notifier = ((PortfolioCommon.Environment)form.Environment).ChangesNotifier;
+            var notifier = form.Environment.ChangesNotifier;
             ChangesHandler started = mode => Follow((Mode)mode == Mode.AT ? ((PortfolioManager)form.PortfolioManager).RealTime : null);
             ChangesHandler finished = data => Follow(null);
             notifier.Subscribe(ChangesCategory.RTProgressChangesCategory, started);
@@ -373,7 +373,7 @@ namespace DormeMex.windows.PortfolioSettings
             m_feed.SelectedIndexChanged += (s, e) =>
             {
                 manager.DefaultSymbolInfo.Defaults.DataFeed = (string)m_feed.SelectedItem;
-                ((PortfolioCommon.Environment)form.Environment).ChangesNotifier.Notify(PMAdapterInterface.environment.ChangesCategory.DefaultSymbolInfo, manager.DefaultSymbolInfo);
+                form.Environment.ChangesNotifier.Notify(PMAdapterInterface.environment.ChangesCategory.DefaultSymbolInfo, manager.DefaultSymbolInfo);
                 form.WspChanged();
             };
             string[] labels = { "Currency", "Initial capital", "Data feed" };
