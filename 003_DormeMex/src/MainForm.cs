@@ -259,6 +259,7 @@ namespace DormeMex
                 dlg.ShowDialog(this);
                 PrefCurrency.SaveAsDefault(dlg.Currency);
                 PortfolioManager.PortfolioProperties.Currency.Value = dlg.Currency;
+                Environment.ChangesNotifier.Notify(ChangesCategory.PortfolioProperties, PortfolioManager.PortfolioProperties);
             }
         }
 

@@ -60,7 +60,16 @@ public class ContentTests : IDisposable
         Assert.Equal(new[] { "MSFT", "AAPL" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
         Assert.Equal(new[] { "Channel breakout MSFT", "Channel breakout AAPL", "Moving average crossover ESH7" }, GridRows());
         Assert.True(Command(UICommandID.SavePortfolio).Enabled);
-        Assert.False(tree.ToggleIsExpandedOnDblClick);
+
+        // A double-click on a node leaves its expansion; a later Expand by code still expands.
+        var node = tree.Nodes[0];
+        var handle = tree.Handle;
+        var point = node.Bounds.Location + new System.Drawing.Size(5, 2);
+        var doubleClick = Message.Create(handle, 0x203, (IntPtr)1, (IntPtr)(point.Y << 16 | point.X));
+        typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { doubleClick });
+        Assert.False(node.IsExpanded);
+        node.Expand();
+        Assert.True(node.IsExpanded);
     }
 
     [Fact]

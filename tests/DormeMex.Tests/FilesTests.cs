@@ -147,6 +147,9 @@ public class FilesTests : IDisposable
         ask.Invoke(m_form, null);
         Assert.Equal("GBP", m_form.PortfolioManager.PortfolioProperties.Currency.Value);
         Assert.Equal("GBP", PortfolioCommon.PrefCurrency.Default);
+        var settings = m_form.PortfolioSettingsWindow.Controls;
+        Assert.Equal(new[] { "GBP", "£" }, new[] { settings["m_currency"].Text, settings["m_sign"].Text });
+        Assert.False(Command(UICommandID.SavePortfolio).Enabled);
 
         ask.Invoke(m_form, null);
         Command(UICommandID.NewPortfolio).Do();

@@ -55,7 +55,7 @@ public class RunsTests : IDisposable
         Assert.Equal(result.NetProfit, result.NetProfitBy.Values.Sum(), 2);
         Assert.All(result.Trades, t => Assert.True(t.EntryDate >= new DateTime(2024, 1, 1) && t.ExitDate <= new DateTime(2024, 12, 31)));
         string report = Report("Performance report");
-        Assert.Contains(string.Format("Net profit:  {0:N2}", result.NetProfit), report);
+        Assert.Contains(string.Format("Net profit: {0} {1:N2}", m_form.PortfolioManager.PortfolioProperties.Currency.ValueSign, result.NetProfit), report);
         Assert.Contains("RSI reversal ESH7", report);
 
         m_form.PortfolioManager.DataRange.From = new DateTime(2024, 7, 1);

@@ -59,7 +59,7 @@ namespace PMAdapterInterface
 
 namespace PMAdapterInterface.environment
 {
-    public enum ChangesCategory { DefaultSymbolInfo, WorkspaceName, RTProgressChangesCategory, BTProgressChangesCategory }
+    public enum ChangesCategory { DefaultSymbolInfo, PortfolioProperties, WorkspaceName, RTProgressChangesCategory, BTProgressChangesCategory }
 
     public delegate void ChangesHandler(object data);
 

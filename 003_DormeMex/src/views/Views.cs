@@ -20,10 +20,27 @@ namespace DormeMex.views
 
         public bool ToggleIsExpandedOnDblClick { get; set; }
 
-        protected override void OnMouseDown(MouseEventArgs e)
+        /// <summary>
+        /// The mark lasts while the double-click message is handled: Mono's tree toggles the node
+        /// before it reports the mouse press, and expansions done later by code are not held back.
+        /// </summary>
+        protected override void WndProc(ref Message m)
         {
-            m_double_click = e.Clicks > 1;
-            base.OnMouseDown(e);
+            const int WM_LBUTTONDBLCLK = 0x203;
+            if (m.Msg != WM_LBUTTONDBLCLK)
+            {
+                base.WndProc(ref m);
+                return;
+            }
+            m_double_click = true;
+            try
+            {
+                base.WndProc(ref m);
+            }
+            finally
+            {
+                m_double_click = false;
+            }
         }
 
         protected override void OnBeforeExpand(TreeViewCancelEventArgs e)

@@ -365,10 +365,13 @@ namespace DormeMex.windows.PortfolioSettings
             m_feed.SelectedItem = manager.DefaultSymbolInfo.Defaults.DataFeed;
             m_currency.TextChanged += (s, e) =>
             {
+                bool edited = properties.Currency.Value != m_currency.Text;
                 properties.Currency.Value = m_currency.Text;
                 m_sign.Text = properties.Currency.ValueSign;
-                form.WspChanged();
+                if (edited)
+                    form.WspChanged();
             };
+            form.Environment.ChangesNotifier.Subscribe(PMAdapterInterface.environment.ChangesCategory.PortfolioProperties, data => m_currency.Text = properties.Currency.Value);
             m_capital.ValueChanged += (s, e) => { properties.InitialCapital = (double)m_capital.Value; form.WspChanged(); };
             m_feed.SelectedIndexChanged += (s, e) =>
             {
