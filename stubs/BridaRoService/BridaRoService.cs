@@ -354,6 +354,7 @@ namespace BridaRoService
                 m_positions[key] = position = new Position();
             int signed = buy ? entry.Filled : -entry.Filled;
             position.AvgPrice = position.Quantity + signed == 0 ? 0 :
+                Math.Sign(position.Quantity + signed) != Math.Sign(position.Quantity) ? price :
                 Math.Sign(position.Quantity) == -Math.Sign(signed) ? position.AvgPrice :
                 (position.AvgPrice * position.Quantity + price * signed) / (position.Quantity + signed);
             m_balances[entry.Account] -= signed * price;

@@ -154,7 +154,7 @@ namespace PrilabexAPI
         {
             lock (Broker.Lock)
             {
-                foreach (var order in Broker.OpenOrders.Where(o => o.Owner == this && accounts.Contains(o.Account)).ToArray())
+                foreach (var order in Broker.OpenOrders.Where(o => accounts.Contains(o.Account) && Broker.Accounts[o.Account].ClientID == CheckConnected()).ToArray())
                 {
                     m_callbacks.OnOpenStateIDs(order.MC_ID);
                     Report(order, order.Filled > 0 ? MTPA_OrdrsStatus.OT_PARTIALFILL : MTPA_OrdrsStatus.OT_NEW, 0, string.Empty);

@@ -210,6 +210,8 @@ namespace ATCenterProxy.interop
             foreach (var filter in m_filters)
                 foreach (var item in All)
                     filter.Observe(item);
+            foreach (var filter in m_filters.OfType<ListLikeFilter>())
+                filter.Announce();
             Raise(ETM_ChangeTypeOfEvent.ETMLStatus_New, Visible);
         }
 
@@ -329,7 +331,8 @@ namespace ATCenterProxy.interop
 
     /// <summary>
     /// A filter on one field: its values are the field's values seen so far, reported through
-    /// OnItemChanged; an item passes while the filter is at its default or the field equals Current.
+    /// OnItemChanged once its list is activated; an item passes while the filter is at its default
+    /// or the field equals Current.
     /// </summary>
     internal sealed class ListLikeFilter : FilterBase, ITC_ListLikeFilter, ITC_ItemsChanged_Event
     {
@@ -339,6 +342,7 @@ namespace ATCenterProxy.interop
         readonly List<object> m_values = new List<object>();
         object m_current;
         bool m_reset_empty;
+        bool m_announced;
 
         public ListLikeFilter(CATCenterProxyObjClass proxy, Func<object, object> field, object defaultValue)
         {
@@ -383,11 +387,26 @@ namespace ATCenterProxy.interop
             if (m_values.Contains(value))
                 return;
             m_values.Add(value);
+            if (m_announced)
+                Post(new[] { value });
+        }
+
+        /// <summary>Hands the values seen so far to whoever listens when the list is activated.</summary>
+        internal void Announce()
+        {
+            if (m_announced)
+                return;
+            m_announced = true;
+            Post(m_values.ToArray());
+        }
+
+        void Post(object[] values)
+        {
             m_proxy.Post(() =>
             {
                 var handler = OnItemChanged;
                 if (handler != null)
-                    handler(ETM_ChangeTypeOfEvent.CH_INSERTED, new[] { value });
+                    handler(ETM_ChangeTypeOfEvent.CH_INSERTED, values);
             });
         }
     }

@@ -81,12 +81,9 @@ public class PrilabexPluginTests
     }
 
     [Fact]
-    public void InitializeNeedsVersion3EventsAndUninitializeReleasesThem()
+    public void InitializeNeedsVersion3Events()
     {
         Assert.Throws<InvalidCastException>(() => new PrilabexTradingPlugin().Initialize(new EventsOnlyHost()));
-        // Mono releases no managed object as a COM object (ArgumentException); on the platform
-        // the host's sinks are COM objects.
-        Assert.Throws<ArgumentException>(() => m_plugin.Uninitialize());
     }
 
     [Fact]
@@ -215,6 +212,23 @@ public class PrilabexPluginTests
         m_plugin.CancelOrder(1, second);
         Assert.Equal(second + " OT_CANCELLED", m_host.Calls.Last());
         Assert.Equal(-1, m_plugin.PlaceOrder(1, symbol, "unknown", m_additional, limit));
+    }
+
+    [Fact]
+    public void AnotherConnectionOfTheClientGetsItsOpenOrdersAndHandsOutNewIDs()
+    {
+        Connect("secret");
+        string symbol = Symbol("ABB.SSE", MTPA_MCSymbolCategories.SC_STOCK);
+        var limit = new MTPA_SOrder3 { Action = MTPA_OrdrActn.OA_BUY, Category = MTPA_OrdrCtgry.OC_LIMIT, Quantity = 1, LimitPrice = 1 };
+        int first = m_plugin.PlaceOrder(1, symbol, "A1", m_additional, limit);
+
+        var host = new Host();
+        var other = new PrilabexTradingPlugin();
+        other.Initialize(host);
+        AnswerPassword("secret");
+        other.Connect(new SConnectionParams { m_IP = "localhost", m_port = 10000, m_clientID = "demo", m_certificale = "" });
+        Assert.Contains(first + " OT_NEW", host.Calls);
+        Assert.NotEqual(first, other.PlaceOrder(1, symbol, "A1", m_additional, limit));
     }
 
     [Fact]

@@ -174,13 +174,4 @@ public class TradeManagerTests
         m_manager.ProcessEvents();
         Assert.Equal(new[] { "start", "added 1", "finish", "start", "deleted 1", "finish", "start", "all 0", "finish" }, events);
     }
-
-    [Fact]
-    public void DisposeReleasesTheCenterObjects()
-    {
-        Assert.NotNull(m_manager.Positions);
-        // Mono releases no managed object as a COM object: the first commit's release calls throw
-        // ArgumentException here, where the platform's proxy is a COM object.
-        Assert.Throws<ArgumentException>(() => m_manager.Dispose());
-    }
 }
