@@ -69,10 +69,10 @@ public class PrilabexPluginTests
         user.Start();
     }
 
-    void Connect(string password)
+    void Connect(string password, PrilabexTradingPlugin plugin = null)
     {
         AnswerPassword(password);
-        m_plugin.Connect(new SConnectionParams { m_IP = "localhost", m_port = 10000, m_clientID = "demo", m_certificale = "" });
+        (plugin ?? m_plugin).Connect(new SConnectionParams { m_IP = "localhost", m_port = 10000, m_clientID = "demo", m_certificale = "" });
     }
 
     string Symbol(string name, MTPA_MCSymbolCategories category, DateTime expiry = default(DateTime))
@@ -225,8 +225,7 @@ public class PrilabexPluginTests
         var host = new Host();
         var other = new PrilabexTradingPlugin();
         other.Initialize(host);
-        AnswerPassword("secret");
-        other.Connect(new SConnectionParams { m_IP = "localhost", m_port = 10000, m_clientID = "demo", m_certificale = "" });
+        Connect("secret", other);
         Assert.Contains(first + " OT_NEW", host.Calls);
         Assert.NotEqual(first, other.PlaceOrder(1, symbol, "A1", m_additional, limit));
     }
