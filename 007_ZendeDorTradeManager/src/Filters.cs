@@ -83,7 +83,8 @@ namespace ZendeDor.TradeManager
 
         private void _remove_impl(T _obj)
         {
-            RemoveItem(index_of_entity(_obj));
+            int cur_pos = index_of_entity(_obj);
+            if (cur_pos >= 0) RemoveItem(cur_pos);
         }
 
         /// <summary>
@@ -107,12 +108,16 @@ namespace ZendeDor.TradeManager
         }
 
         /// <summary>
-        /// The item is found by Equals; if it is not in the list, cur_pos is -1 and Items[-1]
-        /// throws.
+        /// The item is found by Equals; one that is not in the list yet is added.
         /// </summary>
         private void _change_impl(T _obj)
         {
             int cur_pos = index_of_entity(_obj);
+            if (cur_pos < 0)
+            {
+                _add_impl(_obj);
+                return;
+            }
             //If changes cause position change perform complex action
             if (need_change_position(Items[cur_pos], _obj))
             {
@@ -138,9 +143,11 @@ namespace ZendeDor.TradeManager
 
         public void Load()
         {
-            foreach (var value in Values)
+            var values = m_converter.All;
+            if (ReferenceEquals(null, values)) return;
+            foreach (var value in values)
             {
-                _add_impl(value);
+                _add_impl(_create_obj(value));
             }
         }
 

@@ -91,9 +91,9 @@ namespace ZendeDor.TradeManager
             m_accounts_filter.Dispose();
             m_symbols_filter.Dispose();
             m_filters_manager.Dispose();
+            base.Dispose();
             // Releases the reference to the server list; nothing may use m_src after this point.
             System.Runtime.InteropServices.Marshal.ReleaseComObject(m_src);
-            base.Dispose();
         }
 
         protected override string get_id(Position _obj)

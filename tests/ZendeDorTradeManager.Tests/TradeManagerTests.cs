@@ -155,6 +155,18 @@ public class TradeManagerTests
     }
 
     [Fact]
+    public void DisposedPositionsNoLongerFollowTheCenter()
+    {
+        var positions = m_manager.Positions;
+        m_manager.ProcessEvents();
+        // Mono releases no managed object as a COM object, so the last step of Dispose throws.
+        Assert.Throws<ArgumentException>(() => positions.Dispose());
+        TradingServer.SetPosition(Position("1", "ACC1", "MSFT"));
+        m_manager.ProcessEvents();
+        Assert.Empty(positions.Items);
+    }
+
+    [Fact]
     public void ChangesComeWithProcessEventsBetweenStartAndFinish()
     {
         var positions = m_manager.Positions;
