@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.Threading;
+using System.Xml;
 using CynoDor;
 using CynoDor.BridaRoServiceRef;
 using DorroNia;
@@ -90,6 +92,14 @@ public class DataFeedPluginTests : IDisposable
 
         service.HistorySubscribe(new Symbol { symbol_hash = "ES#H7" }, 5, 0, 1, new DateTime(2027, 1, 4), new DateTime(2027, 1, 5), "");
         WaitForLog("History 5: 1 ticks");
+    }
+
+    [Fact]
+    public void TickQuantityIsReadUnderTheServiceMemberName()
+    {
+        const string message = "<RTTick xmlns=\"http://schemas.datacontract.org/2004/07/BridaRo.WCFService\"><price>10.5</price><qTick>3</qTick></RTTick>";
+        var tick = (RTTick)new DataContractSerializer(typeof(RTTick)).ReadObject(XmlReader.Create(new StringReader(message)));
+        Assert.Equal(3, tick.QTick);
     }
 
     [Fact]

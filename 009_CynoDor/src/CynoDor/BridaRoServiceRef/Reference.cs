@@ -185,7 +185,7 @@ namespace CynoDor.BridaRoServiceRef {
             }
         }
         
-        [System.Runtime.Serialization.DataMemberAttribute()]
+        [System.Runtime.Serialization.DataMemberAttribute(Name="qTick")]
         public int QTick {
             get {
                 return this.qTickField;
