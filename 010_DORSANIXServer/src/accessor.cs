@@ -16,7 +16,7 @@ namespace DORSANIX.Server
     /// </summary>
     public sealed class CoreAccessor : LMAX.Common.Utils.MarshalByRefObjectInfiniteLifeTime, ILMAXServerAccessor
     {
-        static readonly Dictionary<string, Core> s_Cores = new Dictionary<string, Core>();
+        internal static readonly Dictionary<string, Core> s_Cores = new Dictionary<string, Core>();
         private volatile bool disposed;
         public void Dispose()
         {
@@ -27,8 +27,8 @@ namespace DORSANIX.Server
         public ILMAXServer Server(LoginParams _params)
         {
             Core core;
-            // The lookup and the insert happen under one lock, so two logins with the same hash
-            // never create two Cores.
+            // The lookup, the insert and the AddRef happen under one lock, which Core.Dispose
+            // also takes, so two logins with the same hash never create two Cores.
             lock (s_Cores)
             {
                 if (s_Cores.ContainsKey(_params.Hash))
@@ -38,11 +38,8 @@ namespace DORSANIX.Server
                     core = new Core(this, _params);
                     s_Cores[_params.Hash] = core;
                 }
+                core.AddRef();
             }
-            // Called outside the lock. A Dispose running at the same moment can drop the last
-            // reference and remove this Core before AddRef runs, and the caller then holds a Core
-            // that is no longer in the dictionary.
-            core.AddRef();
             return core;
         }
 
@@ -96,10 +93,13 @@ namespace DORSANIX.Server
             // The Core is only marked disposed, and only leaves the shared map, when the release
             // drops the count to its last reference. Earlier Dispose calls just decrement the
             // count.
-            if (m_impl.Release())
-            {// last ref
-                disposed = true;
-                m_master.remove(this);
+            lock (CoreAccessor.s_Cores)
+            {
+                if (m_impl.Release())
+                {// last ref
+                    disposed = true;
+                    m_master.remove(this);
+                }
             }
         }
     }
@@ -287,6 +287,7 @@ namespace DORSANIX.Server
             if (disposed) { return; }
             disposed = true;
             m_ctx.ConnectionStateChanged -= _ConnectionStateChanged;
+            if (m_ctx.State == ConnectionState.CONNECTED) _on_disconnect();
             base.Dispose();
         }
 

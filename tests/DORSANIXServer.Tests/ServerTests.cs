@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Com.Lmax.Api;
@@ -109,6 +111,16 @@ public class ServerTests
             Assert.Equal("EUR", balance.Currency);
             server.Connection.Disconnect();
             Assert.Empty(server.TradingData.AccountBalance.Items);
+
+            // Disposed while connected, the balances send no more requests.
+            server.Connection.Connect();
+            server.Trading.Dispose();
+            var errors = new StringWriter();
+            var listener = new TextWriterTraceListener(errors);
+            Trace.Listeners.Add(listener);
+            Thread.Sleep(11000);
+            Trace.Listeners.Remove(listener);
+            Assert.Equal("", errors.ToString());
         }
     }
 }
