@@ -102,6 +102,8 @@ public class PrilabexPluginTests
         Assert.Equal("h", saved.m_IP);
         Assert.Equal(7, saved.m_port);
         Assert.Null(saved.m_password);
+        var options = (SAdditionalParams)m_plugin.DeSerializeTraderAdditionalParams(new byte[0]);
+        Assert.True(options.m_useSSEClassic && options.m_useOMClassic);
 
         var additional = (SAdditionalParams)m_additional;
         Assert.Equal(0, additional.m_TimeInForce);

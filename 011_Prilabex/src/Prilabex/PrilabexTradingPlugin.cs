@@ -622,10 +622,11 @@ namespace Prilabex
                 if (check_futures(result.SymbolCategory))
                 {
                     result.SymbolExpiry = DateTime.Parse(fromHash_extracter(brokerSymbolName, symbolDictionaryExpiry));
-                    if (Char.IsLetter(result.SymbolName[result.SymbolName.Length - 1]) &&
-                        Char.IsDigit(result.SymbolName[result.SymbolName.Length - 2]))
+                    int dot = result.SymbolName.LastIndexOf('.');
+                    if (Char.IsLetter(result.SymbolName[dot - 1]) &&
+                        Char.IsDigit(result.SymbolName[dot - 2]))
                     {
-                        result.SymbolName = result.SymbolName.Substring(0, result.SymbolName.Length - 2);
+                        result.SymbolName = result.SymbolName.Remove(dot - 2, 2);
                     }
                 }
             }

@@ -68,9 +68,10 @@ namespace Prilabex
                     RegistryRights.QueryValues | RegistryRights.SetValue);
                 if(registry_key == null)
                 {
-                    registry_key = Registry.CurrentUser.CreateSubKey(m_registry_key);
+                    Registry.CurrentUser.CreateSubKey(m_registry_key).Close();
                     return false;
                 }
+                using (registry_key)
                 if (registry_key != null)
                 {
                     try
@@ -123,6 +124,7 @@ namespace Prilabex
                 {
                     registry_key = Registry.CurrentUser.CreateSubKey(m_registry_key);
                 }
+                using (registry_key)
                 if (registry_key != null)
                 {
                     // A null m_IP, m_clientID or m_certificale makes SetValue throw; the catch
@@ -175,7 +177,8 @@ namespace Prilabex
                 {
                     return;
                 }
-                defaultAccount = registry_key.GetValue(PrilabexDefaultAccountName, null) as string;
+                using (registry_key)
+                    defaultAccount = registry_key.GetValue(PrilabexDefaultAccountName, null) as string;
             }
             catch (Exception)
             {
@@ -193,6 +196,7 @@ namespace Prilabex
                 {
                     registry_key = Registry.CurrentUser.CreateSubKey(m_registry_key);
                 }
+                using (registry_key)
                 if (registry_key != null)
                 {
                     registry_key.SetValue(PrilabexDefaultAccountName, (object)defaultAccount, RegistryValueKind.String);
@@ -207,8 +211,7 @@ namespace Prilabex
         {
             try
             {
-                // Both options default to true, but a present value that fails to parse turns the
-                // option false, because TryParse writes false on failure.
+                // Both options default to true, and a missing or unparsable value keeps the default.
                 om_classic = sse_classic = true;
                 RegistryKey registry_key = null;
                 registry_key = Registry.CurrentUser.OpenSubKey(m_registry_key, RegistryKeyPermissionCheck.Default,
@@ -217,8 +220,17 @@ namespace Prilabex
                 {
                     return;
                 }
-                bool.TryParse(registry_key.GetValue(SSEGlobalOption, null) as string, out sse_classic);
-                bool.TryParse(registry_key.GetValue(OMGlobalOption, null) as string, out om_classic);
+                using (registry_key)
+                {
+                    if (!bool.TryParse(registry_key.GetValue(SSEGlobalOption, null) as string, out sse_classic))
+                    {
+                        sse_classic = true;
+                    }
+                    if (!bool.TryParse(registry_key.GetValue(OMGlobalOption, null) as string, out om_classic))
+                    {
+                        om_classic = true;
+                    }
+                }
             }
             catch (Exception)
             {
@@ -238,8 +250,11 @@ namespace Prilabex
                 }
                 // No null check here: if CreateSubKey returns null the NullReferenceException is
                 // swallowed and nothing is saved.
-                registry_key.SetValue(SSEGlobalOption, sse_classic.ToString(), RegistryValueKind.String);
-                registry_key.SetValue(OMGlobalOption, om_classic.ToString(), RegistryValueKind.String);
+                using (registry_key)
+                {
+                    registry_key.SetValue(SSEGlobalOption, sse_classic.ToString(), RegistryValueKind.String);
+                    registry_key.SetValue(OMGlobalOption, om_classic.ToString(), RegistryValueKind.String);
+                }
             }
             catch (Exception)
             {
@@ -259,7 +274,8 @@ namespace Prilabex
                 }
                 // Expects a DWORD; a string-typed LogPrice makes the cast throw and the method
                 // returns false. Only bit 0 counts, so 3 is true and 2 is false.
-                return ((int)registry_key.GetValue("LogPrice", 0) & 0x1) == 1;
+                using (registry_key)
+                    return ((int)registry_key.GetValue("LogPrice", 0) & 0x1) == 1;
             }
             catch (Exception)
             {
