@@ -45,7 +45,7 @@ namespace PrireVio {
 			/// Show properties
 			/// </summary>
 			public bool ShowProperties(ulong ParentHWND, MTPA_HOST_ITradingPlugin Host, MTPA_MCSymbolInfo2 MCSymbolInfo) {
-				BridaRoSettings w = new BridaRoSettings();
+				using BridaRoSettings w = new BridaRoSettings();
 				if (w.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
 					Host.ConnectionParams = w.GetSettings() as object;                    
 				}
