@@ -230,12 +230,12 @@ namespace DormeMex
             string[] comLine = System.Environment.GetCommandLineArgs();
 
             // Argument 0 is the executable path. No further argument creates a new workspace, and
-            // exactly one is loaded as a workspace file.
+            // the first one is loaded as a workspace file.
             if (comLine.Length == 1)
             {
                 CreateWorkspaceImpl(WspCreateType.New, null);
             }
-            else if (comLine.Length == 2)
+            else
             {
                 CreateWorkspaceImpl(WspCreateType.Load, comLine[1]);
             }
@@ -253,7 +253,7 @@ namespace DormeMex
             // stored as the default and applied to the current portfolio.
             if (PrefCurrency.DefaultIsEmpty)
             {
-                DefaultCurrencyDlg dlg = new DefaultCurrencyDlg(
+                using DefaultCurrencyDlg dlg = new DefaultCurrencyDlg(
                     PortfolioManager.PortfolioProperties, Environment);
                 
                 dlg.ShowDialog(this);
@@ -519,7 +519,7 @@ namespace DormeMex
             data.gridControlWidth = GetGridWidth();
             MemoryStream ms = new MemoryStream();
             panel1.SaveAsXml(ms, Encoding.Unicode);
-            data.dockLayout = ms.GetBuffer();
+            data.dockLayout = ms.ToArray();
             return data;
         }
 
@@ -603,7 +603,7 @@ namespace DormeMex
             data.gridControlWidth = GetGridWidth();
             MemoryStream ms = new MemoryStream();
             panel1.SaveAsXml(ms, Encoding.Unicode);
-            data.dockLayout = ms.GetBuffer();
+            data.dockLayout = ms.ToArray();
 
             
             portfolioGUISettings.GUISettings = data;
@@ -804,9 +804,15 @@ namespace DormeMex
                 if (!this.isRestoring)
                 {
                     this.isRestoring = true;
-                    ProductPathInfo.ProductPathInfo.MessageBox("Some errors occurred. I will try to load default program state now...");
-                    CreateWorkspaceImpl(WspCreateType.New, null);
-                    isRestoring = false;
+                    try
+                    {
+                        ProductPathInfo.ProductPathInfo.MessageBox("Some errors occurred. I will try to load default program state now...");
+                        CreateWorkspaceImpl(WspCreateType.New, null);
+                    }
+                    finally
+                    {
+                        isRestoring = false;
+                    }
                 }
                 else
                     throw;
@@ -1115,7 +1121,7 @@ namespace DormeMex
 
         private void aboutBraravexPortfolioBacktesterToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            HelpForm form = new HelpForm();
+            using HelpForm form = new HelpForm();
             form.ShowDialog();
         }
 
