@@ -1,5 +1,5 @@
 // Stand-in for the market-data vendor's history client (ddfplus.Historical.Client), which no
-// registry serves: only the request classes and the members that 004_belrato uses.
+// registry serves: only the request classes and the members that belrato uses.
 namespace ddfplus.Historical.Client
 {
     /// <summary>What an end-of-day request asks for.</summary>
