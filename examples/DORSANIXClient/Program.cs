@@ -24,7 +24,7 @@ class Program
 
     static void Main(string[] args)
     {
-        string exe = args.Length > 0 ? args[0] : "010_DORSANIXServer/Server/bin/Debug/net48/DORSANIXServerHost.exe";
+        string exe = args.Length > 0 ? args[0] : "DORSANIXServer/Server/bin/Debug/net48/DORSANIXServerHost.exe";
         var process = Process.Start(new ProcessStartInfo("mono", exe) { UseShellExecute = false, RedirectStandardOutput = true });
         try
         {
