@@ -7,11 +7,11 @@ namespace ATCenterProxy
 	namespace interop
 	{
 		/// <summary>
-		/// TypeLibType 4160 marks a dual, dispatchable interface, so the DispIds here, not member
+		/// FDual with FDispatchable marks a dual, dispatchable interface, so the DispIds here, not member
 		/// order, are what late-bound callers bind to; keep each accessor's DispId equal to its
 		/// property's.
 		/// </summary>
-		[ComImport, Guid("E85F0224-CD87-4725-BAAD-6A52BC5C52A1"), TypeLibType((short)4160)]
+		[ComImport, Guid("E85F0224-CD87-4725-BAAD-6A52BC5C52A1"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 		public interface ITC_ATMStrategyTrailingsLegs
 		{
 			[DispId(1)]
@@ -45,7 +45,7 @@ namespace ATCenterProxy
 				get;
 			}
 		}
-		[ComImport, Guid("25EAF09A-1522-4542-917A-F6CE3B631ADD"), TypeLibType((short)4160)]
+		[ComImport, Guid("25EAF09A-1522-4542-917A-F6CE3B631ADD"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 		public interface ITC_ATMTrading
 		{
 			/// <summary>
@@ -68,7 +68,7 @@ namespace ATCenterProxy
 			[MethodImpl(MethodImplOptions.InternalCall)]
 			void OnATMPlaced([In][MarshalAs(UnmanagedType.Interface)] ITC_ATMStrategyItem _atm);
 		}
-		[ComImport, Guid("703AA32B-B62D-452F-939F-D97D4437D82E"), TypeLibType((short)4160)]
+		[ComImport, Guid("703AA32B-B62D-452F-939F-D97D4437D82E"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 		public interface ITC_ATMTradingContext
 		{
 			/// <summary>
@@ -85,10 +85,10 @@ namespace ATCenterProxy
 			void set_TogglePause([In] ref int _val);
 		}
 		/// <summary>
-		/// InterfaceType 1 makes this an IUnknown-only vtable interface, so method order here is
+		/// InterfaceIsIUnknown makes this an IUnknown-only vtable interface, so method order here is
 		/// the call layout: reordering, inserting or removing a method shifts every later slot.
 		/// </summary>
-		[ComImport, InterfaceType((short)1), Guid("83F28875-65F4-4291-8605-DC823F5ABBA7"), TypeLibType((short)256)]
+		[ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("83F28875-65F4-4291-8605-DC823F5ABBA7"), TypeLibType(TypeLibTypeFlags.FOleAutomation)]
 		public interface ITC_ATMTradingDataChange
 		{
 			/// <summary>
@@ -106,7 +106,7 @@ namespace ATCenterProxy
 			[MethodImpl(MethodImplOptions.InternalCall)]
 			void OnAAStateChanged([In] int _new_val);
 		}
-		[ComImport, TypeLibType((short)4160), Guid("42820585-E319-423E-A971-4125C08406BD")]
+		[ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("42820585-E319-423E-A971-4125C08406BD")]
 		public interface ITC_ATM_Level
 		{
 			/// <summary>
@@ -171,7 +171,7 @@ namespace ATCenterProxy
 				get;
 			}
 		}
-		[ComImport, TypeLibType((short)4160), Guid("CAAB8B55-59FD-4F1D-81D9-B7053E3203E5")]
+		[ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("CAAB8B55-59FD-4F1D-81D9-B7053E3203E5")]
 		public interface ITC_ATM_Level2
 		{
 			[DispId(1)]
@@ -212,7 +212,7 @@ namespace ATCenterProxy
 				get;
 			}
 		}
-		[ComImport, Guid("8654EDEA-9AD4-42F2-9DC6-A5939EC21F68"), TypeLibType((short)4160)]
+		[ComImport, Guid("8654EDEA-9AD4-42F2-9DC6-A5939EC21F68"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 		public interface ITC_AccountItem
 		{
 			[DispId(1)]
@@ -318,7 +318,7 @@ namespace ATCenterProxy
 				get;
 			}
 		}
-		[ComImport, Guid("2708CD94-0DBE-4979-8FD2-4994D1322720"), TypeLibType((short)4160)]
+		[ComImport, Guid("2708CD94-0DBE-4979-8FD2-4994D1322720"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 		public interface ITC_AlertItem
 		{
 			[DispId(1)]
@@ -353,7 +353,7 @@ namespace ATCenterProxy
 				get;
 			}
 		}
-		[ComImport, TypeLibType((short)4160), Guid("94F0006B-1B12-48FD-B0BC-4E45DA8F5CFA")]
+		[ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("94F0006B-1B12-48FD-B0BC-4E45DA8F5CFA")]
 		public interface ITC_AlertItem2
 		{
 			[DispId(1)]
@@ -380,7 +380,7 @@ namespace ATCenterProxy
 				get;
 			}
 		}
-		[ComImport, Guid("D1031374-D2DB-414A-973B-3160E8213E64"), TypeLibType((short)4160)]
+		[ComImport, Guid("D1031374-D2DB-414A-973B-3160E8213E64"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 		public interface ITC_AlertListFilter
 		{
 			/// <summary>
@@ -394,7 +394,7 @@ namespace ATCenterProxy
 			[MethodImpl(MethodImplOptions.InternalCall)]
 			void ApplySync();
 		}
-		[ComImport, Guid("69DEADE7-0CD2-4AFB-BBBF-8A98FDF4A565"), TypeLibType((short)4160)]
+		[ComImport, Guid("69DEADE7-0CD2-4AFB-BBBF-8A98FDF4A565"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 		public interface ITC_AttachATMStrategyCommand
 		{
 			/// <summary>
@@ -446,14 +446,14 @@ namespace ATCenterProxy
 				get;
 			}
 		}
-		[ComImport, TypeLibType((short)4160), Guid("437F8726-5922-458F-B92F-AAECA5A0F858")]
+		[ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("437F8726-5922-458F-B92F-AAECA5A0F858")]
 		public interface ITC_Clearable
 		{
 			[DispId(1)]
 			[MethodImpl(MethodImplOptions.InternalCall)]
 			void Clear();
 		}
-		[ComImport, Guid("E4675059-9F4C-49C1-A54C-F79319DCF56F"), TypeLibType((short)4160)]
+		[ComImport, Guid("E4675059-9F4C-49C1-A54C-F79319DCF56F"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 		public interface ITC_Command
 		{
 			[DispId(3)]
@@ -463,7 +463,7 @@ namespace ATCenterProxy
 		/// <summary>
 		/// A vtable-bound callback interface like this one, so the method order must not change.
 		/// </summary>
-		[ComImport, Guid("7185F9A8-2F39-45DE-85BC-9B93F7060FC9"), InterfaceType((short)1), TypeLibType((short)256)]
+		[ComImport, Guid("7185F9A8-2F39-45DE-85BC-9B93F7060FC9"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), TypeLibType(TypeLibTypeFlags.FOleAutomation)]
 		public interface ITC_CommandChanged
 		{
 			[MethodImpl(MethodImplOptions.InternalCall)]
@@ -475,7 +475,7 @@ namespace ATCenterProxy
 		/// </summary>
 		[ComVisible(false)]
 		public delegate void ITC_CommandChanged_OnChangeEventHandler();
-		[ComImport, TypeLibType((short)4160), Guid("436C1B9B-1D90-47F4-99DC-83A55E095C5B")]
+		[ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("436C1B9B-1D90-47F4-99DC-83A55E095C5B")]
 		public interface ITC_CommandsFactory
 		{
 			/// <summary>
@@ -487,7 +487,7 @@ namespace ATCenterProxy
 			[MethodImpl(MethodImplOptions.InternalCall)]
 			CmdBase CreateCommand([In] ETM_Commands _id, [In][MarshalAs(UnmanagedType.Struct)] object _context);
 		}
-		[ComImport, Guid("49E894D7-32CD-462C-8E91-1D3BC561FBAD"), TypeLibType((short)4160)]
+		[ComImport, Guid("49E894D7-32CD-462C-8E91-1D3BC561FBAD"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 		public interface ITC_DateIntervalFilter
 		{
 			[DispId(1)]
@@ -538,7 +538,7 @@ namespace ATCenterProxy
 		/// Vtable-bound callback interface; the argument order of OnItemChanged is part of the
 		/// binary contract.
 		/// </summary>
-		[ComImport, InterfaceType((short)1), TypeLibType((short)256), Guid("12F79556-CE3D-4F17-99C5-A063D1C6D23A")]
+		[ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), TypeLibType(TypeLibTypeFlags.FOleAutomation), Guid("12F79556-CE3D-4F17-99C5-A063D1C6D23A")]
 		public interface ITC_ItemsChanged
 		{
 			/// <summary>
@@ -554,7 +554,7 @@ namespace ATCenterProxy
 		/// Vtable-bound callback interface; from and to are passed as plain ints with no stated
 		/// inclusive or exclusive bounds.
 		/// </summary>
-		[ComImport, Guid("095E784D-0BDE-4277-99D3-AC726DA3EC8B"), TypeLibType((short)256), InterfaceType((short)1)]
+		[ComImport, Guid("095E784D-0BDE-4277-99D3-AC726DA3EC8B"), TypeLibType(TypeLibTypeFlags.FOleAutomation), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
 		public interface ITC_ListItemsChanged
 		{
 			[MethodImpl(MethodImplOptions.InternalCall)]
@@ -562,7 +562,7 @@ namespace ATCenterProxy
 		}
 		[ComVisible(false)]
 		public delegate void ITC_ListItemsChanged_OnDataChangedEventHandler([In] ETM_ChangeTypeOfEvent kind_of_changes, [In] int from, [In] int to);
-		[ComImport, TypeLibType((short)4160), Guid("1DC6084C-1697-4CE9-AC55-372B82C9B669")]
+		[ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("1DC6084C-1697-4CE9-AC55-372B82C9B669")]
 		public interface ITC_ListLikeFilter
 		{
 			/// <summary>
