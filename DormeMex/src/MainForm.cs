@@ -533,14 +533,14 @@ namespace DormeMex
         private void SaveRTLayout()
         {
             PortfolioGUISettingsData data = StoreGUISettingsData();
-            portfolioGUISettings.RTLaqyoutSettings = data;
+            portfolioGUISettings.RTLayoutSettings = data;
             portfolioGUISettings.Save();
         }
         private void SaveATLayout()
         {
             PortfolioGUISettingsData data = StoreGUISettingsData();
             
-            portfolioGUISettings.ATLaqyoutSettings = data;
+            portfolioGUISettings.ATLayoutSettings = data;
             portfolioGUISettings.Save();
         }
 
@@ -721,8 +721,6 @@ namespace DormeMex
         
         public void CreateWorkspaceImpl(WspCreateType _createType, string path)
         {
-            ChangesHandler hendler_rt = null;
-            ChangesHandler hendler_bt = null;
             try
             {
                 // The construction order matters. The environment must exist before the workspace
@@ -763,19 +761,19 @@ namespace DormeMex
                 this.environment.ChangesNotifier.Subscribe(ChangesCategory.DefaultSymbolInfo, this.DefaultSymbolInfoChangeHandler);
                 this.environment.ChangesNotifier.Subscribe(ChangesCategory.WorkspaceName, this.WorkspaceNameChangeHandler);
 
-                this.environment.ChangesNotifier.Subscribe(ChangesCategory.RTProgressChangesCategory, hendler_rt ?? (hendler_rt = delegate(object _1)
+                this.environment.ChangesNotifier.Subscribe(ChangesCategory.RTProgressChangesCategory, delegate(object data)
                 {
                     // This category carries the new Mode as its data. The mode is stored before
                     // Commands.Refresh so the commands are re-evaluated against it, and before
                     // ShowRTProgressWindow, which branches on it.
-                    Mode mode = (Mode)_1;
+                    Mode mode = (Mode)data;
                     this.Environment.CurrentMode = mode;
                     mainController.Commands.Refresh(Wsp.PortfolioManager);
 
                     this.UpdateMenuVisible(mode);
                     this.ShowRTProgressWindow();
-                }));
-                this.environment.ChangesNotifier.Subscribe(ChangesCategory.BTProgressChangesCategory, hendler_bt ?? (hendler_bt = delegate(object _1)
+                });
+                this.environment.ChangesNotifier.Subscribe(ChangesCategory.BTProgressChangesCategory, delegate(object data)
                 {
                     // The end of an RT or AT run always returns to Mode.DEFAULT. The menus and
                     // windows are then put back to the plain backtest arrangement.
@@ -784,7 +782,7 @@ namespace DormeMex
 
                     this.UpdateMenuVisible(Mode.DEFAULT);
                     this.HideRTProgressWindow();
-                }));
+                });
 
                 this.LoadLayout();
                 UpdateStatusLine();
@@ -970,12 +968,12 @@ namespace DormeMex
             {
                 activeContent.DockHandler.Activate();
             }
-            EventHandler finalConstancHender = (c, d) => this.FinalConstruct();
+            EventHandler finalConstructHandler = (c, d) => this.FinalConstruct();
 
             // FinalConstruct is posted rather than called, so it runs only after Shown has
             // returned and the form is on screen. The workspace is then built, and the currency
             // dialog gets a visible owner.
-            this.BeginInvoke(finalConstancHender);
+            this.BeginInvoke(finalConstructHandler);
         }
         
         public void Verify()
@@ -1050,7 +1048,7 @@ namespace DormeMex
             }
         }
 
-        public DormeMex.windows.RTProgressWindow RTPorogressWindow
+        public DormeMex.windows.RTProgressWindow RTProgressWindow
         {
             get
             {

@@ -77,7 +77,7 @@ public class RunsTests : IDisposable
         var run = ((PortfolioManager)m_form.PortfolioManager).RealTime;
         for (int i = 0; i < 3; i++)
             run.Step();
-        Assert.StartsWith("Real-time back-test: bar 3 of " + run.Result.Equity.Length, Dialogs.All(m_form.RTPorogressWindow).OfType<Label>().Single().Text);
+        Assert.StartsWith("Real-time back-test: bar 3 of " + run.Result.Equity.Length, Dialogs.All(m_form.RTProgressWindow).OfType<Label>().Single().Text);
         var plot = m_form.RTGraphWindow.Plot();
         Assert.Equal(3, plot["Equity"].Length);
         Assert.True(plot.ContainsKey("Initial capital"));
@@ -89,7 +89,7 @@ public class RunsTests : IDisposable
         Command(UICommandID.FinishRT).Do();
         Assert.Equal(Mode.DEFAULT, m_form.Environment.CurrentMode);
         Assert.Null(((PortfolioManager)m_form.PortfolioManager).RealTime);
-        Assert.True(m_form.RTPorogressWindow.IsHidden);
+        Assert.True(m_form.RTProgressWindow.IsHidden);
         Assert.True(Command(UICommandID.BackTest).Enabled);
 
         // The line styles are kept with the RT settings for the next workspace.

@@ -42,7 +42,7 @@ public class WorkspaceTests : IDisposable
         Assert.Equal(DockState.Document, m_form.DataRangeWindow.DockState);
         Assert.NotSame(m_form.DataRangeWindow.Pane, m_form.GridWindow.Pane);
         Assert.NotSame(m_form.DataRangeWindow.Pane, m_form.PortfolioSettingsWindow.Pane);
-        Assert.True(m_form.RTPorogressWindow.IsHidden);
+        Assert.True(m_form.RTProgressWindow.IsHidden);
         Assert.Equal("Back end Portfolio Back-tester - Untitled", m_form.Text);
         Assert.Equal("Data feed: Engine price history", Field<ToolStripStatusLabel>("toolStripStatusLabel1").Text);
         Assert.False(Field<ToolStripMenuItem>("savePortfolioToolStripMenuItem").Enabled);
@@ -80,7 +80,7 @@ public class WorkspaceTests : IDisposable
         Assert.True(atopt.Available);
         Assert.True(Field<ToolStripButton>("toolStripStopAT").Available);
         Assert.False(Field<ToolStripButton>("toolStripBackTest").Available);
-        Assert.False(m_form.RTPorogressWindow.IsHidden);
+        Assert.False(m_form.RTProgressWindow.IsHidden);
         Assert.False(m_form.MainController.Commands.GetCommand(DormeMex.commands.UICommandID.BackTest).Enabled);
 
         notifier.Notify(ChangesCategory.BTProgressChangesCategory, null);
@@ -88,6 +88,6 @@ public class WorkspaceTests : IDisposable
         Assert.False(progress.Available);
         Assert.False(atopt.Available);
         Assert.True(Field<ToolStripButton>("toolStripBackTest").Available);
-        Assert.True(m_form.RTPorogressWindow.IsHidden);
+        Assert.True(m_form.RTProgressWindow.IsHidden);
     }
 }

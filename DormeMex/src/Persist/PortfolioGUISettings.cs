@@ -65,8 +65,8 @@ namespace DormeMex.Persist
         }
 
         public PortfolioGUISettingsData GUISettings { get { return m_stored.GUISettings; } set { m_stored.GUISettings = value; } }
-        public PortfolioGUISettingsData RTLaqyoutSettings { get { return m_stored.RTLayout; } set { m_stored.RTLayout = value; } }
-        public PortfolioGUISettingsData ATLaqyoutSettings { get { return m_stored.ATLayout; } set { m_stored.ATLayout = value; } }
+        public PortfolioGUISettingsData RTLayoutSettings { get { return m_stored.RTLayout; } set { m_stored.RTLayout = value; } }
+        public PortfolioGUISettingsData ATLayoutSettings { get { return m_stored.ATLayout; } set { m_stored.ATLayout = value; } }
         public RTGUISettings RTGUISettings { get { return m_stored.RTGUISettings; } set { m_stored.RTGUISettings = value; } }
 
         public void Save()

@@ -31,7 +31,7 @@ namespace DormeMex.controllers
             m_commands.Add(UICommandID.ViewPortfolioSettings, always, () => m_form.PortfolioSettingsWindow.Show());
             m_commands.Add(UICommandID.ShowPerformanceReport, () => m_form.PortfolioManager.PerformanceReport != null, ShowPerformanceReport);
             m_commands.Add(UICommandID.ShowOptimizationReport, () => m_form.PortfolioManager.OptimizationReport != null, ShowOptimizationReport);
-            m_commands.Add(UICommandID.ViewRTProgress, running, () => m_form.RTPorogressWindow.Show());
+            m_commands.Add(UICommandID.ViewRTProgress, running, () => m_form.RTProgressWindow.Show());
             m_commands.Add(UICommandID.ViewATOPT, () => m_form.Environment.CurrentMode == Mode.AT, () => m_form.ATOPTWindow.Show());
             m_commands.Add(UICommandID.ViewPortfolioGraph, running, () => m_form.RTGraphWindow.Show());
             m_commands.Add(UICommandID.ViewPortfolioGraphSettings, running, () => m_form.RTGraphPropertiesWindow.Show());
