@@ -298,13 +298,13 @@ namespace DORSANIX.Server
     {
         readonly ICore m_ctx;
 
-        public Trading(ICore m_ctx)
+        public Trading(ICore _ctx)
         {
-            this.m_ctx = m_ctx;
-            m_positions = new Positions(m_ctx);
-            m_accounts = new Accounts(m_ctx);
-            m_account_balances = new AccountBalances(m_ctx);
-            m_orders = new Orders(m_ctx);
+            m_ctx = _ctx;
+            m_positions = new Positions(_ctx);
+            m_accounts = new Accounts(_ctx);
+            m_account_balances = new AccountBalances(_ctx);
+            m_orders = new Orders(_ctx);
         }
 
         public string PlaceOrder(OrderPlaceParams _params)
