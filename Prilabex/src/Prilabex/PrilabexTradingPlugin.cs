@@ -78,7 +78,7 @@ namespace Prilabex
             m_apiWrap = new PrilabexAPI.PrilabexAPIWrap(this);
         }
 
-        #region implement MT_ITradingPluginInfo (done!)
+        #region implement MT_ITradingPluginInfo
         public void Initialize(ATPluginInterfaceInterop.MTPA_HOST_ITradingPluginEvents Host)
         {
             m_adviser = Host;
@@ -225,7 +225,7 @@ namespace Prilabex
 
         #endregion
 
-        #region implement MT_PrilabexCallbacks part 1 (done!)
+        #region implement MT_PrilabexCallbacks part 1
         /// <summary>
         /// Host callback failures are asserted and not rethrown, so they never propagate into the
         /// wrapper.
@@ -529,7 +529,7 @@ namespace Prilabex
             m_account_snapshots[account] = current;
         }
 
-        #region implement MT_ITradingPlugin2 (done!)
+        #region implement MT_ITradingPlugin2
         public void RequestMarketPosition(string BrokerSymbolName)
         {
             throw new System.Runtime.InteropServices.COMException(string.Empty, -2147467263);
@@ -587,7 +587,7 @@ namespace Prilabex
         }
         #endregion
 
-        #region implement MT_ITradingPluginSymbology (done!)
+        #region implement MT_ITradingPluginSymbology
         public string get_BrokerSymbolName(ATPluginInterfaceInterop.MTPA_MCSymbolInfo MCSymbolInfo)
         {
             throw new System.Runtime.InteropServices.COMException(string.Empty, -2147467263);
@@ -871,7 +871,7 @@ namespace Prilabex
 
         #endregion
 
-        #region implement MT_ITradingPluginOrders2 (not tested)
+        #region implement MT_ITradingPluginOrders2
         public int PlaceOrder(int traderId, string brokerSymbolName, string account, object additionalParams, ATPluginInterfaceInterop.MTPA_SOrder3 order)
         {
             System.Diagnostics.Trace.TraceInformation(
@@ -920,7 +920,7 @@ namespace Prilabex
         }
         #endregion
 
-        #region implement MT_ITradingPluginOrders (not used)
+        #region implement MT_ITradingPluginOrders
         public int PlaceOrder(int TraderId, string BrokerSymbolName, object AdditionalParams, ATPluginInterfaceInterop.MTPA_SOrder Order)
         {
             throw new System.Runtime.InteropServices.COMException(string.Empty, -2147467263);
@@ -1018,7 +1018,7 @@ namespace Prilabex
             return 0;
         }
         #endregion
-        #region implement ITPSerializable (done)
+        #region implement ITPSerializable
         public SConnectionParams ConnParams()
         {
             return m_connectionParams;

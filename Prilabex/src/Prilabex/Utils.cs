@@ -61,10 +61,9 @@ namespace Prilabex
             bool result = false;
             try
             {
-                RegistryKey registry_key = null;
                 // Opening with SetValue rights as well as QueryValues means a key that exists but
                 // is read-only to the user fails here and lands in the outer catch.
-                registry_key = Registry.CurrentUser.OpenSubKey(m_registry_key, RegistryKeyPermissionCheck.Default,
+                RegistryKey registry_key = Registry.CurrentUser.OpenSubKey(m_registry_key, RegistryKeyPermissionCheck.Default,
                     RegistryRights.QueryValues | RegistryRights.SetValue);
                 if(registry_key == null)
                 {
@@ -117,8 +116,7 @@ namespace Prilabex
             bool result = false;
             try
             {
-                RegistryKey registry_key = null;
-                registry_key = Registry.CurrentUser.OpenSubKey(m_registry_key, RegistryKeyPermissionCheck.ReadWriteSubTree,
+                RegistryKey registry_key = Registry.CurrentUser.OpenSubKey(m_registry_key, RegistryKeyPermissionCheck.ReadWriteSubTree,
                     RegistryRights.SetValue);
                 if (registry_key == null)
                 {
@@ -152,7 +150,7 @@ namespace Prilabex
             char[] result = src.ToCharArray();
             for (int i = 0; i < src.Length; ++i)
             {
-                result[i] ^= (char)(xor_operand);
+                result[i] ^= xor_operand;
             }
 
             return new string(result);
@@ -170,8 +168,7 @@ namespace Prilabex
                 // Cleared first so a failure leaves an empty string, but a missing value yields
                 // null via the as-cast.
                 defaultAccount = "";
-                RegistryKey registry_key = null;
-                registry_key = Registry.CurrentUser.OpenSubKey(m_registry_key, RegistryKeyPermissionCheck.Default,
+                RegistryKey registry_key = Registry.CurrentUser.OpenSubKey(m_registry_key, RegistryKeyPermissionCheck.Default,
                         RegistryRights.QueryValues | RegistryRights.SetValue);
                 if (registry_key == null)
                 {
@@ -189,8 +186,7 @@ namespace Prilabex
         {
             try
             {
-                RegistryKey registry_key = null;
-                registry_key = Registry.CurrentUser.OpenSubKey(m_registry_key, RegistryKeyPermissionCheck.ReadWriteSubTree,
+                RegistryKey registry_key = Registry.CurrentUser.OpenSubKey(m_registry_key, RegistryKeyPermissionCheck.ReadWriteSubTree,
                         RegistryRights.SetValue);
                 if (registry_key == null)
                 {
@@ -199,7 +195,7 @@ namespace Prilabex
                 using (registry_key)
                 if (registry_key != null)
                 {
-                    registry_key.SetValue(PrilabexDefaultAccountName, (object)defaultAccount, RegistryValueKind.String);
+                    registry_key.SetValue(PrilabexDefaultAccountName, defaultAccount, RegistryValueKind.String);
                 }
             }
             catch (Exception)
@@ -213,8 +209,7 @@ namespace Prilabex
             {
                 // Both options default to true, and a missing or unparsable value keeps the default.
                 om_classic = sse_classic = true;
-                RegistryKey registry_key = null;
-                registry_key = Registry.CurrentUser.OpenSubKey(m_registry_key, RegistryKeyPermissionCheck.Default,
+                RegistryKey registry_key = Registry.CurrentUser.OpenSubKey(m_registry_key, RegistryKeyPermissionCheck.Default,
                         RegistryRights.QueryValues | RegistryRights.SetValue);
                 if (registry_key == null)
                 {
@@ -241,8 +236,7 @@ namespace Prilabex
         {
             try
             {
-                RegistryKey registry_key = null;
-                registry_key = Registry.CurrentUser.OpenSubKey(m_registry_key, RegistryKeyPermissionCheck.ReadWriteSubTree,
+                RegistryKey registry_key = Registry.CurrentUser.OpenSubKey(m_registry_key, RegistryKeyPermissionCheck.ReadWriteSubTree,
                         RegistryRights.SetValue);
                 if (registry_key == null)
                 {
@@ -265,8 +259,7 @@ namespace Prilabex
         {
             try
             {
-                RegistryKey registry_key = null;
-                registry_key = Registry.CurrentUser.OpenSubKey(m_registry_key, RegistryKeyPermissionCheck.Default,
+                RegistryKey registry_key = Registry.CurrentUser.OpenSubKey(m_registry_key, RegistryKeyPermissionCheck.Default,
                         RegistryRights.QueryValues | RegistryRights.SetValue);
                 if (registry_key == null)
                 {
