@@ -47,7 +47,7 @@ namespace PrireVio {
 			public bool ShowProperties(ulong ParentHWND, MTPA_HOST_ITradingPlugin Host, MTPA_MCSymbolInfo2 MCSymbolInfo) {
 				using BridaRoSettings w = new BridaRoSettings();
 				if (w.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
-					Host.ConnectionParams = w.GetSettings() as object;                    
+					Host.ConnectionParams = w.GetSettings();                    
 				}
 				else {
 					// Cancelling the dialog is reported to the host as an S_FALSE COM error rather
@@ -62,16 +62,14 @@ namespace PrireVio {
 			/// </summary>
 			public bool SetDefaultProperties(MTPA_HOST_ITradingPlugin Host, MTPA_MCSymbolInfo2 MCSymbolInfo) {
 				SConnectionParams sp = new SConnectionParams();
-				string[] values = new string[] { }, names = new string[] {
+				string[] values, names = new string[] {
                                                              Utils.PropName_TCPAddress,
                                                              Utils.PropName_TCPPort,
                                                              Utils.PropName_HttpAddress,
                                                              Utils.PropName_HttpPort};
-				bool b = Utils.ReadSettings(names, out values);
-
 				// Any failure to read the saved settings falls back to local defaults for all four
 				// values together, never a mix of saved and default.
-				if (!b) {
+				if (!Utils.ReadSettings(names, out values)) {
 					sp.m_IP = "localhost";
 					sp.m_port = 5333;
 					sp.m_http_IP = "localhost";
@@ -89,7 +87,7 @@ namespace PrireVio {
 
 				// The struct is boxed, so the host receives a copy; later changes to sp do not
 				// reach it.
-				Host.ConnectionParams = sp as object;
+				Host.ConnectionParams = sp;
 
 				return true;
 			}
