@@ -1,6 +1,6 @@
 // Stand-in for the platform's trading plug-in interop assembly (namespace ATPluginInterfaceInterop),
 // which belongs to the host and can't be had: declarations only, with the members and enum values
-// that 006, 011 and 012 implement or call. Guids and DispIds follow ATPluginInterface where it
+// that DORSANIXTradingPlugin, Prilabex and PrireVio implement or call. Guids and DispIds follow ATPluginInterface where it
 // holds the same interface; the others are this stand-in's own.
 using System;
 using System.Runtime.InteropServices;

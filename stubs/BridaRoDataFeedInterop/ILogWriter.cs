@@ -1,5 +1,5 @@
 // Stand-in for the platform's log-writer interop (BridaRoDataFeedInterop): the declaration of the
-// ILogWriter interface that 009's Logger creates through COM.
+// ILogWriter interface that CynoDor's Logger creates through COM.
 using System.Runtime.InteropServices;
 
 namespace BridaRoDataFeedInterop

@@ -14,7 +14,7 @@ using CynoDor.BridaRoServiceRef;
 namespace BridaRoService
 {
     /// <summary>
-    /// The server side of the BridaRo contract (IBridaRoService of 009, the same operations and
+    /// The server side of the BridaRo contract (IBridaRoService of CynoDor, the same operations and
     /// messages). Its callbacks are sent one way, and the replies that the client sends for them
     /// are taken in by Unmatched: Mono's duplex channel would otherwise hand a reply that comes
     /// while no operation runs to the dispatcher, which has no operation for it.

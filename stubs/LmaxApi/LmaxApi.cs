@@ -1,4 +1,4 @@
-// Stand-in for the broker's .NET API (Com.Lmax.Api) under 010: login, order specifications,
+// Stand-in for the broker's .NET API (Com.Lmax.Api) under DORSANIXServer: login, order specifications,
 // cancel requests, account state requests and events, account details. The broker's part is done
 // locally by Broker: the accounts come from the setting "LmaxApi.Accounts"
 // (user:password:accountId:currency:balance;...) or from Broker.AddAccount, the prices from

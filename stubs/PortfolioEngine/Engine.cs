@@ -1,4 +1,4 @@
-// Stand-in for the platform's portfolio back-testing engine under 003 and the licence check it
+// Stand-in for the platform's portfolio back-testing engine under DormeMex and the licence check it
 // answers. The licence check always refuses. Its price history is a random walk drawn from each
 // symbol's name, the same on every run; its strategies trade daily closes, and its results follow
 // from the portfolio it is given: strategies, symbols, dates and capital.
