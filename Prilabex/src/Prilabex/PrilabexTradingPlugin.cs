@@ -63,7 +63,7 @@ namespace Prilabex
         /// <summary>
         /// These delimiters end a value inside a symbol description.
         /// </summary>
-        char[] ElementDelimeters = new char[] { '|', '}' };
+        char[] ElementDelimiters = new char[] { '|', '}' };
         OrderIDsCollection m_order_IDs = new OrderIDsCollection();
         List<DateTime> m_order_times = new List<DateTime>();
         TimeSpan OneSecondTimeSpan = new TimeSpan(0, 0, 1);
@@ -845,24 +845,24 @@ namespace Prilabex
 			int pos = hash.IndexOf(dictionaryElement);
 			if (pos >= 0)
 			{
-				return extract_element2(hash, pos, dictionaryElement.Length, ElementDelimeters);
+				return extract_element(hash, pos, dictionaryElement.Length, ElementDelimiters);
 			}
 
             return String.Empty;
         }
         
-        string extract_element(string source, int elementPos, int offset, char delimeter)
+        string extract_element(string source, int elementPos, int offset, char delimiter)
         {
-			int index_end = source.IndexOf(delimeter, elementPos + offset);
+			int index_end = source.IndexOf(delimiter, elementPos + offset);
 			if (index_end < 0)
 				return String.Empty;
 
             return source.Substring(elementPos + offset, index_end - elementPos - offset);
         }
 
-        string extract_element2(string source, int elementPos, int offset, char [] delimeters)
+        string extract_element(string source, int elementPos, int offset, char [] delimiters)
         {
-			int index_end = source.IndexOfAny(delimeters, elementPos + offset);
+			int index_end = source.IndexOfAny(delimiters, elementPos + offset);
 			if (index_end < 0)
 				return String.Empty;
 
